@@ -1,5 +1,4 @@
 using UnityEngine;
-using fastJSON;
 using LitJson;
 
 public class TestObjectClass

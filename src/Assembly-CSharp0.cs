@@ -7,21 +7,7 @@ using System.IO;
 using System.Collections.Generic;
 using LuaInterface;
 using com.norbelio.common.proto;
-using com.norbelio.gameholiday.proto;
-using com.norbelio.gameholiday.proto.core;
-using com.norbelio.gameholiday.proto.role;
-using com.norbelio.gameholiday.proto.battle;
-using com.norbelio.gameholiday.proto.battle.role;
-using com.norbelio.gameholiday.proto.game;
-using com.norbelio.gameholiday.proto.chat;
-using com.norbelio.gameholiday.proto.challenge;
-using com.norbelio.gameholiday.proto.trial;
-using com.norbelio.gameholiday.proto.challenge.challengeboss;
-using com.norbelio.gameholiday.proto.user;
-using com.norbelio.gameholiday.proto.user.notice;
-using com.norbelio.gameholiday.proto.battleReplay;
 using Google.ProtocolBuffers;
-using Google.ProtocolBuffers.DescriptorProtos;
 
 
 

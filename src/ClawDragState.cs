@@ -1,0 +1,10 @@
+/// <summary>
+/// ClawDragHelper's states. None, the default, makes Update do nothing until Init.
+/// </summary>
+public enum ClawDragState
+{
+    None,
+    Start,
+    Drag,
+    End,
+}
