@@ -48,19 +48,8 @@ public class GameServer : IDisposable
         try
         {
             Stream stream = client.GetStream();
-            var parts = new List<byte[]>();
-            for (int size = ReadSize(stream); size >= 0; size = ReadSize(stream))
-            {
-                if (size == 0)
-                {
-                    Answer(stream, parts);
-                    parts = new List<byte[]>();
-                    continue;
-                }
-                var part = new byte[size - 1];
-                stream.ReadExactly(part);
-                parts.Add(part);
-            }
+            for (List<byte[]> parts = ReadPacket(stream); parts != null; parts = ReadPacket(stream))
+                Answer(stream, parts);
         }
         catch (Exception e) when (e is IOException || e is ObjectDisposedException)
         {
@@ -68,19 +57,41 @@ public class GameServer : IDisposable
         client.Close();
     }
 
-    // The varint at the head of a part; -1 when the client has gone.
-    static int ReadSize(Stream stream)
+    // The parts of one packet; null when the peer has gone.
+    public static List<byte[]> ReadPacket(Stream stream)
     {
-        int size = 0;
-        for (int shift = 0; ; shift += 7)
+        var parts = new List<byte[]>();
+        while (true)
         {
-            int b = stream.ReadByte();
-            if (b < 0)
-                return -1;
-            size |= (b & 0x7F) << shift;
-            if ((b & 0x80) == 0)
-                return size;
+            int size = 0;
+            for (int shift = 0, b = 0x80; (b & 0x80) != 0; shift += 7)
+            {
+                b = stream.ReadByte();
+                if (b < 0)
+                    return null;
+                size |= (b & 0x7F) << shift;
+            }
+            if (size == 0)
+                return parts;
+            var part = new byte[size - 1];
+            stream.ReadExactly(part);
+            parts.Add(part);
         }
+    }
+
+    public static byte[] Pack(IEnumerable<byte[]> parts)
+    {
+        var packet = new MemoryStream();
+        foreach (byte[] part in parts)
+        {
+            uint size = (uint)part.Length + 1;
+            for (; size > 0x7F; size >>= 7)
+                packet.WriteByte((byte)(size & 0x7F | 0x80));
+            packet.WriteByte((byte)size);
+            packet.Write(part, 0, part.Length);
+        }
+        packet.WriteByte(0);
+        return packet.ToArray();
     }
 
     void Answer(Stream stream, List<byte[]> parts)
@@ -100,19 +111,7 @@ public class GameServer : IDisposable
             reply.Add(MessageHeaderResponse.CreateBuilder().SetName(request.Name).SetError(0).Build().ToByteArray());
             reply.AddRange(parts.GetRange(1, parts.Count - 1));
         }
-        var packet = new MemoryStream();
-        foreach (byte[] part in reply)
-        {
-            for (uint size = (uint)part.Length + 1; ; size >>= 7)
-            {
-                packet.WriteByte((byte)(size > 0x7F ? size & 0x7F | 0x80 : size));
-                if (size <= 0x7F)
-                    break;
-            }
-            packet.Write(part, 0, part.Length);
-        }
-        packet.WriteByte(0);
-        stream.Write(packet.ToArray());
+        stream.Write(Pack(reply));
     }
 
     public void Dispose()

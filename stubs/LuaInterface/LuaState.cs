@@ -39,6 +39,7 @@ local function assign(c, obj, k, v)
 end
 return {
   mark = mark,
+  objects = setmetatable({}, {__mode = 'v'}),
   wrap = function(f) return function(...) return check(f(...)) end end,
   class = function(module, name, base)
     local c = {['.get'] = {}, ['.set'] = {}, ['.base'] = base}
@@ -213,7 +214,10 @@ return {
             foreach (string part in name.Split('.'))
             {
                 if (m_Lua.Type(-1) != LuaType.Table)
-                    break;
+                {
+                    m_Lua.SetTop(top);
+                    return null;
+                }
                 m_Lua.PushString(part);
                 m_Lua.RawGet(-2);
                 m_Lua.Remove(-2);
@@ -232,6 +236,14 @@ return {
                 m_Objects.Add(o);
                 m_ObjectIds[o] = id;
             }
+            // One userdata per object while Lua holds it, so == and table keys see one value.
+            PushHelper(lua, "objects");
+            if (lua.RawGetInteger(-1, id) == LuaType.UserData)
+            {
+                lua.Remove(-2);
+                return;
+            }
+            lua.Pop(1);
             IntPtr block = lua.NewUserData(sizeof(int));
             System.Runtime.InteropServices.Marshal.WriteInt32(block, id);
             for (Type t = o.GetType(); t != null; t = t.BaseType)
@@ -244,6 +256,9 @@ return {
                     break;
                 }
             }
+            lua.PushCopy(-1);
+            lua.RawSetInteger(-3, id);
+            lua.Remove(-2);
         }
 
         internal object ToObject(Lua lua, int index)
