@@ -13,6 +13,13 @@ namespace LuaInterface
     public class LuaState : IDisposable
     {
         const string Helpers = @"
+local log = ...
+-- As in tolua, print goes to the program's log.
+function print(...)
+  local t = table.pack(...)
+  for i = 1, t.n do t[i] = tostring(t[i]) end
+  log(table.concat(t, '\t'))
+end
 local mark = {}
 local function check(...)
   if (...) == mark then error(select(2, ...), 2) end
@@ -65,9 +72,16 @@ return {
         {
             s_States[m_Lua.Handle] = this;
             m_Lua.LoadString(Helpers, "tolua");
-            m_Lua.Call(0, 1);
+            m_Lua.PushCFunction(s_Print);
+            m_Lua.Call(1, 1);
             m_Lua.SetField((int)LuaRegistry.Index, "tolua");
         }
+
+        static readonly KeraLua.LuaFunction s_Print = L =>
+        {
+            UnityEngine.Debug.Log(Lua.FromIntPtr(L).ToString(1, false));
+            return 0;
+        };
 
         internal static LuaState Get(IntPtr L)
         {

@@ -156,8 +156,10 @@ namespace LuaInterface
                 lua.PushNumber(v.y);
                 lua.SetField(-2, "y");
             }
-            else if (o is IConvertible && !(o is char))
+            else if (o is double || o is float)
                 lua.PushNumber(Convert.ToDouble(o));
+            else if (o is IConvertible && !(o is char))
+                lua.PushInteger(Convert.ToInt64(o));
             else
                 PushObject(L, o);
         }
