@@ -158,7 +158,7 @@ namespace LuaInterface
             }
             else if (o is double || o is float)
                 lua.PushNumber(Convert.ToDouble(o));
-            else if (o is IConvertible && !(o is char))
+            else if (o is IConvertible)
                 lua.PushInteger(Convert.ToInt64(o));
             else
                 PushObject(L, o);

@@ -14,21 +14,23 @@ public class LuaTests
         var sprite = new Sprite();
         var results = ((LuaFunction)lua.DoString(@"return function(claw, other, sprite)
             claw:Init(1, 2, 0.25, 3, 4, 0.75)
-            local start = claw._startPosition
-            claw._startYAnchor = 0.5
-            claw._endPosition = {x = 7, y = 8}
-            claw.clawUpSprite = sprite
+            local init = {claw._startPosition.x, claw._startPosition.y, claw._startYAnchor, claw._endPosition.x, claw._endPosition.y, claw._endYAnchor}
+            claw._startYAnchor, claw._endYAnchor = 0.5, 1.5
+            claw._startPosition, claw._endPosition = {x = 5, y = 6}, {x = 7, y = 8}
+            claw.clawUpSprite, claw.clawDownSprite = sprite, sprite
             local countOk, countErr = pcall(claw.Init, claw, 1)
             local typeOk, typeErr = pcall(claw.Init, claw, 1, 2, 'x', 4, 5, 6)
             local fieldOk, fieldErr = pcall(function() claw.noSuchField = 1 end)
-            return start.x, start.y, claw._endYAnchor, claw.clawUpSprite == sprite, claw.clawDownSprite,
-                claw == claw, claw == other, tostring(claw), countOk, countErr, typeOk, typeErr, fieldOk, fieldErr
+            return table.concat(init, ' '), claw._startYAnchor + claw._endYAnchor, claw._startPosition.y + claw._endPosition.x,
+                claw.clawUpSprite == sprite, claw.clawDownSprite == sprite, claw == claw, claw == other, tostring(claw),
+                countOk, countErr, typeOk, typeErr, fieldOk, fieldErr
         end")[0]).Call(claw, other, sprite);
 
-        Assert.Equal(new object[] { 1.0, 2.0, 0.75, true, null, true, false, "claw (ClawDragHelper)" }, results[..8]);
-        Assert.Equal(0.5f, claw._startYAnchor);
+        Assert.Equal(new object[] { "1.0 2.0 0.25 3.0 4.0 0.75", 2.0, 13.0, true, true, true, false, "claw (ClawDragHelper)" }, results[..8]);
+        Assert.Equal(1.5f, claw._endYAnchor);
+        Assert.Equal(new Vector2(5, 6), claw._startPosition);
         Assert.Equal(new Vector2(7, 8), claw._endPosition);
-        Assert.Same(sprite, claw.clawUpSprite);
+        Assert.Same(sprite, claw.clawDownSprite);
         Assert.Equal(false, results[8]);
         Assert.Contains("no overload for method takes '2' arguments", (string)results[9]);
         Assert.Equal(false, results[10]);

@@ -261,5 +261,10 @@ public class NetworkTests : IDisposable
         Until(() => Replies().Length == 1);
         Assert.Equal(new[] { "0:b" }, Replies());
         Assert.Equal("Held", server.Requests.Single().Name);
+
+        network.ReInit();
+        Send("Renewed", "c");
+        Until(() => Replies().Length == 2);
+        Assert.Equal(new[] { "Held", "Renewed" }, server.Requests.Select(r => r.Name));
     }
 }

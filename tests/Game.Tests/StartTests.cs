@@ -39,6 +39,18 @@ public class StartTests
     }
 
     [Fact]
+    public void NetErrorHandlerReportsOnlyNonZeroCodes()
+    {
+        Helpers.StartGame();
+        var handler = new NNetErrorImpl();
+        bool handled = true;
+        Assert.Equal("", Helpers.Log(() => handled = handler.HandleNetError(0, "Ok", new NRpcParams())));
+        Assert.False(handled);
+        Assert.Contains("Game.OnNetError: 7", Helpers.Log(() => handled = handler.HandleNetError(7, "Bad", new NRpcParams())));
+        Assert.True(handled);
+    }
+
+    [Fact]
     public void TestObjectClassGivesItsFields()
     {
         Assert.Equal("name=a value1=2 = value2=1.5", new TestObjectClass("a", 2, 1.5f).ToString());
