@@ -31,11 +31,7 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float m_Seconds;
 
@@ -71,11 +67,6 @@ namespace UnityEngine
         public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
         {
             return new Vector2(Mathf.Lerp(a.x, b.x, t), Mathf.Lerp(a.y, b.y, t));
-        }
-
-        public override string ToString()
-        {
-            return string.Format("({0}, {1})", x, y);
         }
     }
 
