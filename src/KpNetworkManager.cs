@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using LuaInterface;
 using com.norbelio.common.proto;
