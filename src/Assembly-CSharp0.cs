@@ -756,7 +756,9 @@ public class NRpcNetwork
 
 	public void ClearRequestQueue()
 	{
-		_requestQueue.Clear();
+		lock(this) {
+			_requestQueue.Clear();
+		}
 	}
 	#endregion
 	

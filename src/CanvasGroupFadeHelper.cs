@@ -30,6 +30,8 @@ public class CanvasGroupFadeHelper : MonoBehaviour
         _fadeTimer      = 0.0f;
         _onFadeFinish   = luaFunc;
 
+        // A fade still running is replaced, so only one coroutine drives alpha and the callback.
+        StopAllCoroutines();
         StartCoroutine(FadeCoroutine(fadeIn));
     }
 

@@ -76,6 +76,14 @@ public class UnityTests
         Assert.Equal(1, fadeIn.GetComponent<CanvasGroup>().alpha);
         Helpers.Frames(3, 0.125f);
         Assert.Equal(new object[] { 1.0 }, lua.DoString("return finished"));
+
+        // A second StartFading replaces the running fade: one callback, the second's end value.
+        fadeOut.StartFading(0, 0.5f, false, lua.GetFunction("onFinish"));
+        Helpers.Frames(2, 0.125f);
+        fadeOut.StartFading(0, 0.5f, true, lua.GetFunction("onFinish"));
+        Helpers.Frames(6, 0.125f);
+        Assert.Equal(0, group.alpha);
+        Assert.Equal(new object[] { 2.0 }, lua.DoString("return finished"));
     }
 
     [Fact]
