@@ -11,20 +11,20 @@ public class TapDBWrap {
     /// </summary>
     public static void Register(LuaInterface.LuaState L) {
         L.BeginClass(typeof(TapDB), typeof(object), null);
-        L.RegFunction("onStart", (LuaInterface.LuaCSFunction)onStart);
-        L.RegFunction("onResume", (LuaInterface.LuaCSFunction)onResume);
-        L.RegFunction("onStop", (LuaInterface.LuaCSFunction)onStop);
-        L.RegFunction("setAcrossUser", (LuaInterface.LuaCSFunction)setAcrossUser);
-        L.RegFunction("setUser", (LuaInterface.LuaCSFunction)setUser);
-        L.RegFunction("setLevel", (LuaInterface.LuaCSFunction)setLevel);
-        L.RegFunction("setServer", (LuaInterface.LuaCSFunction)setServer);
-        L.RegFunction("onChargeRequest", (LuaInterface.LuaCSFunction)onChargeRequest);
-        L.RegFunction("onChargeSuccess", (LuaInterface.LuaCSFunction)onChargeSuccess);
-        L.RegFunction("onChargeFail", (LuaInterface.LuaCSFunction)onChargeFail);
-        L.RegFunction("onChargeOnlySuccess", (LuaInterface.LuaCSFunction)onChargeOnlySuccess);
+        L.RegFunction("onStart", onStart);
+        L.RegFunction("onResume", onResume);
+        L.RegFunction("onStop", onStop);
+        L.RegFunction("setAcrossUser", setAcrossUser);
+        L.RegFunction("setUser", setUser);
+        L.RegFunction("setLevel", setLevel);
+        L.RegFunction("setServer", setServer);
+        L.RegFunction("onChargeRequest", onChargeRequest);
+        L.RegFunction("onChargeSuccess", onChargeSuccess);
+        L.RegFunction("onChargeFail", onChargeFail);
+        L.RegFunction("onChargeOnlySuccess", onChargeOnlySuccess);
         // Lua creates instances with TapDB.New(). Any arguments make it throw.
-        L.RegFunction("New", (LuaInterface.LuaCSFunction)_CreateTapDB);
-        L.RegFunction("__tostring", (LuaInterface.LuaCSFunction)LuaInterface.ToLua.op_ToString);
+        L.RegFunction("New", _CreateTapDB);
+        L.RegFunction("__tostring", LuaInterface.ToLua.op_ToString);
         L.EndClass();
     }
     /// <summary>
