@@ -13,7 +13,7 @@ public class AnimationEventHelper : MonoBehaviour
         // The slot count must match InvokeAnimationEvent0 to 4; an index outside 0 to 4 in
         // AddAnimationEvent throws IndexOutOfRangeException.
         _myUnityEventArray = new UnityEvent[5];
-        for (int i = 0, _limit = _myUnityEventArray.Length; i < _limit; i++)
+        for (int i = 0; i < _myUnityEventArray.Length; i++)
         {
             _myUnityEventArray[i] = new UnityEvent();
         }
@@ -26,7 +26,7 @@ public class AnimationEventHelper : MonoBehaviour
 
     public void RemoveAllAnimationEvents()
     {
-        for (int i = 0, _limit = _myUnityEventArray.Length; i < _limit; i++)
+        for (int i = 0; i < _myUnityEventArray.Length; i++)
         {
             _myUnityEventArray[i].RemoveAllListeners();
         }

@@ -90,7 +90,7 @@ public class NRpcNetwork
 				args.RemoveAt(0);
 				byte[] requestByte = headRequest.Build().ToByteArray();
 				args.Insert(0, requestByte);
-				args.Insert(0, SizeToVariant32(requestByte));
+				args.Insert(0, SizeToVarint32(requestByte));
 			}
 		}
 
@@ -110,8 +110,7 @@ public class NRpcNetwork
 
 		static public NSending CreateInstance()
 		{
-			NSending ret = new NSending();
-			return ret;
+			return new NSending();
 		}
 
 		#region member properties
@@ -220,7 +219,7 @@ public class NRpcNetwork
 	};
 	#endregion
 
-	#region member properyies
+	#region member properties
 	public NRpcNetwork(string host, int port)
 	{
 		_host = host;
@@ -407,7 +406,7 @@ public class NRpcNetwork
 						packet[i] = NRpcParams.Decrypt(packet[i]);
 						//这种情况不常见，出错基本是解密错误
 						if(packet[i] == null) {
-							throw new Exception("Descrypt error!");
+							throw new Exception("Decrypt error!");
 						}
 					}
 				}
@@ -519,7 +518,7 @@ public class NRpcNetwork
 					// Growth at least doubles, capped at the announced size; for example a 10-byte
 					// buffer for a 100-byte part with 30 bytes waiting grows to max(20, 40) = 40.
 					long grow = Math.Max(_receiveBuff.Length * 2L, (long)_receiveBuffPos + avail);
-					Array.Resize(ref _receiveBuff, (int)Math.Min((long)_receiveBuffSize, grow));
+					Array.Resize(ref _receiveBuff, (int)Math.Min(_receiveBuffSize, grow));
 				}
 				int read = _receiveBuff.Length - _receiveBuffPos;
 				if(read > avail){ 
@@ -551,9 +550,7 @@ public class NRpcNetwork
 		
 		if(_socket == null) {
 			try {
-				String hostName = _host;
-				
-				IPAddress []ipAddress = Dns.GetHostAddresses(hostName);
+				IPAddress []ipAddress = Dns.GetHostAddresses(_host);
 
 				if(ipAddress.Length == 0) {
 					Debugger.LogError("<Net>CheckConnection Rpc : Failed to connect, could not get IP address of server {0}", _host);
@@ -587,13 +584,7 @@ public class NRpcNetwork
 			return true;
 		}
 		
-		if(_connectingArgs != null) {
-
-			return false;
-		} else {
-
-			return false;
-		}
+		return false;
 	}
 	
 	void OnConnectAsyncCompleted(object sender, SocketAsyncEventArgs e)
@@ -605,7 +596,7 @@ public class NRpcNetwork
 		}
 	}
 	
-	private static byte[] SizeToVariant32(byte[] data)
+	private static byte[] SizeToVarint32(byte[] data)
 	{
 
 		System.IO.MemoryStream ret = new System.IO.MemoryStream(5);
@@ -636,22 +627,22 @@ public class NRpcNetwork
 			}
 			m_sending.InitSending(_requestQueue.Dequeue());
 
-			NRpcRequest sendingRequst = m_sending.SendingRequest;
+			NRpcRequest sendingRequest = m_sending.SendingRequest;
 
 			// The timeout counts from when sending starts, not from when the request was queued.
-			sendingRequst.timeout = _totalTime + sendingRequst.requestTimeout;
+			sendingRequest.timeout = _totalTime + sendingRequest.requestTimeout;
 
 			NRpcParams list = new NRpcParams();
 			// Each part is sent as its varint length followed by its bytes, so the header and
 			// every argument reach the peer as separate parts of one packet.
-			foreach (var item in sendingRequst.args) {
-				list.Add(SizeToVariant32(item));
+			foreach (var item in sendingRequest.args) {
+				list.Add(SizeToVarint32(item));
 				list.Add(item);
 			}
 			// One zero byte is a varint 0, the end-of-packet marker the reader also uses.
 			list.Add(new byte[1]);
 
-			sendingRequst.args = list;
+			sendingRequest.args = list;
 
 			if(IsState(EState.SocketClose)){
 				m_sending.CheckHeader(_userHeadInfo);
