@@ -50,12 +50,12 @@ public class ClawDragHelper : MonoBehaviour
     /// Anchor values are Y only, with X fixed at 0.5. Positions are anchoredPosition values
     /// relative to those anchors.
     /// </summary>
-    public void Init(float startPositionX, float startPositionY, float startYAnchor, float endPositionX, float endPositonY, float endYAnchor)
+    public void Init(float startPositionX, float startPositionY, float startYAnchor, float endPositionX, float endPositionY, float endYAnchor)
     {
         _startYAnchor           = startYAnchor;
         _endYAnchor             = endYAnchor;
         _startPosition          = new Vector2(startPositionX, startPositionY);
-        _endPosition            = new Vector2(endPositionX, endPositonY);
+        _endPosition            = new Vector2(endPositionX, endPositionY);
 
         ChangeToClawUp();
         EnterStartState();

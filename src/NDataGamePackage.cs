@@ -88,8 +88,8 @@ public class NDataGamePackage : NDataPackage
 			{
 					// The resource version is the last dot-separated field of the version text;
 					// "1.2.345" gives 345. A value of 0 is parsed again on each access.
-					var versoins = Version.Split('.');
-					m_resourceVersion = Convert.ToInt32(versoins[versoins.Length - 1]);
+					var versions = Version.Split('.');
+					m_resourceVersion = Convert.ToInt32(versions[versions.Length - 1]);
 			}
 			return m_resourceVersion;
 		}

@@ -4,18 +4,18 @@ public class NNetErrorImpl : IHandleNetError
 
 	public bool HandleNetError (int code, string name, NRpcParams results)
 	{
-		bool tag = false;
+		bool handled = false;
 		//通讯失败
-		if (!tag && code == -4)
+		if (!handled && code == -4)
 		{
 		}
 		//错误码
-		if (!tag && code != 0)
+		if (!handled && code != 0)
 		{
 			Util.CallMethod("Game","OnNetError", code);
-			tag = true;
+			handled = true;
 		}
-		return tag;
+		return handled;
 	}
 
 	#endregion
