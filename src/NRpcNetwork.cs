@@ -565,7 +565,10 @@ public class NRpcNetwork
 				
 				_socket = new Socket(ipAddress[0].AddressFamily, SocketType.Stream, ProtocolType.Tcp  );
 				
-				_socket.ConnectAsync(_connectingArgs);
+				// A connect that completes at once raises no Completed event, so it is handled here.
+				if(!_socket.ConnectAsync(_connectingArgs)) {
+					OnConnectAsyncCompleted(_socket, _connectingArgs);
+				}
 				
 			} catch(System.Exception e) {
 				Debugger.LogError("<Net>CheckConnection Rpc: Failed to connect to server : {0}, trace : {1}", e.Message, e.StackTrace );

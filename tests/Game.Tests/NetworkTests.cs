@@ -126,8 +126,9 @@ public class NetworkTests : IDisposable
     {
         server = new GameServer(port);
         network.SendHeartBeat();
-        Until(() => Pushes().Contains("#HeartBeat"));
-        Assert.Equal(new[] { "#SocketReconnectPush", "#HeartBeat" }, Pushes());
+        // The connect's event comes on another thread, so the reconnect push may come before or after.
+        Until(() => Pushes().Length == 2);
+        Assert.Equal(new[] { "#HeartBeat", "#SocketReconnectPush" }, Pushes().Order());
         Assert.False(network.IsNetSending());
     }
 
