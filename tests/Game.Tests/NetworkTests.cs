@@ -181,8 +181,8 @@ public class NetworkTests : IDisposable
     [Fact]
     public void TimeOutGoesToTheErrorHandlerAndReworkSendsAgain()
     {
-        Send("Slow", "late", 1);
-        string log = Helpers.Log(() => Helpers.Frames(30, 0.05f));
+        Send("Slow", "late", 5);
+        string log = Helpers.Log(() => Helpers.Frames(60, 0.1f));
         Assert.Contains("Game.OnNetError: -4", log);
         Assert.Empty(Replies());
         server = new GameServer(port);
